@@ -1,0 +1,6 @@
+namespace ObveDex {
+    
+    
+    public partial class somos {
+    }
+}

@@ -1,0 +1,6 @@
+namespace ObveDex {
+    
+    
+    public partial class uso_y_operacion {
+    }
+}
