@@ -236,7 +236,7 @@ namespace ObveDex
                 }
 
                 StringReader sr1 = new StringReader(sBodyMessage);
-                iTextSharp.text.Document pdfDoc = new iTextSharp.text.Document(iTextSharp.text.PageSize.LETTER, 80f, 80f, 70f, 70f);
+                iTextSharp.text.Document pdfDoc = new iTextSharp.text.Document(iTextSharp.text.PageSize.Letter, 80f, 80f, 70f, 70f);
                 // The writer streams into Response.OutputStream, so the headers set after it only
                 // reach the client while output is still buffered.
                 iTextSharp.text.pdf.PdfWriter writer = iTextSharp.text.pdf.PdfWriter.GetInstance(pdfDoc, Response.OutputStream);
