@@ -164,7 +164,7 @@ namespace ObveDex
             int IdZona = Convert.ToInt32(sParam[2].Split(':')[1]);
             int pageIndex = Convert.ToInt32(sParam[3].Split(':')[1]);
             if (Request.QueryString["Ubo"] == null)
-                Response.Redirect("compra-1.aspx?Param=" + new Encrypt()._Encrypt("tipo:" + cTipo + "s" + "|" + "IdPanel:" + IdPanel + "|" + "IdZona:" + IdZona + "|" + "PageIndex:" + pageIndex));
+                Response.Redirect("compra-1.aspx?Param=" + new Encrypt()._Encrypt("tipo:" + cTipo + "|" + "IdPanel:" + IdPanel + "|" + "IdZona:" + IdZona + "|" + "PageIndex:" + pageIndex));
             else
                 Response.Redirect("Index.aspx");
         }

@@ -106,6 +106,12 @@ namespace ObveDex.Tests
             return Regex.Match(Html, "name=\"([^\"]*\\$)?" + Regex.Escape(id) + "\"").Value.Substring(6).TrimEnd('"');
         }
 
+        /// <summary>The postback targets of the links with that control ID, one per grid row.</summary>
+        public List<string> Enlaces(string id)
+        {
+            return Regex.Matches(Html, "__doPostBack\\(&#39;([^&]*\\$" + Regex.Escape(id) + ")&#39;").Cast<Match>().Select(m => m.Groups[1].Value).ToList();
+        }
+
         public Pagina Post(string eventTarget, IDictionary<string, string> campos)
         {
             Dictionary<string, string> form = new Dictionary<string, string>();
