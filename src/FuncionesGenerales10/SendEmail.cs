@@ -1,5 +1,7 @@
 using System;
+using System.Configuration;
 using System.IO;
+using System.Net.Configuration;
 using System.Net.Mail;
 using System.Web;
 
@@ -33,10 +35,16 @@ namespace FuncionesGenerales10
                 Mensaje.IsBodyHtml = true;
                 Mensaje.BodyEncoding = System.Text.Encoding.UTF8;
                 Mensaje.ReplyToList.Add(dm_CorLoc);
-                new SmtpClient().Send(Mensaje);
+                // Mono's SmtpClient takes the host from Web.config but not the delivery method.
+                SmtpSection Config = (SmtpSection)ConfigurationManager.GetSection("system.net/mailSettings/smtp");
+                SmtpClient Smtp = new SmtpClient();
+                Smtp.DeliveryMethod = Config.DeliveryMethod;
+                Smtp.PickupDirectoryLocation = Config.SpecifiedPickupDirectory.PickupDirectoryLocation;
+                Smtp.Send(Mensaje);
             }
             catch (Exception)
             {
+                // An exception on this thread would end the server.
             }
         }
     }

@@ -43,7 +43,7 @@ namespace ObveDex
                 // Any failure here redirects, including a missing Param, a bad decrypt, a failed
                 // login or a missing row. Response.Redirect itself ends the response by throwing
                 // ThreadAbortException, which this catch also receives.
-                Response.Redirect("index.aspx");
+                Response.Redirect("Index.aspx");
             }
             // Runs on every request, postbacks included, because GridLines is set in code and not
             // kept from earlier requests.
@@ -129,8 +129,7 @@ namespace ObveDex
             // splitting on '|'; the two lists must keep the same order and count.
             Send.dm_NombreNom = "[FECHA]|[HORA]|[NOMBRE]|[APELLIDOS]|[TELEFONO]|[CORREO]|[ZONA]|[TIPONICHO]|[NICHO]|[TIPOPAGO]|[PAGO]|[A_NOMBRE]|[PEDIDO]|[REFERENCIAS]";
             // A '|' inside any value, including the reference HTML, shifts every later field.
-            // [TIPONICHO] receives lblTipoPago, not lblTipoNicjo.
-            Send.dm_NombrePar = DateTime.Now.ToString("yyyy/MM/dd") + "|" + DateTime.Now.ToString("HH:mm:ss") + "|" + txtNombre.Text.ToUpper() + "|" + txtApPaterno.Text.ToUpper() + " " + txtApMaterno.Text.ToUpper() + "|" + txtLada.Text + " " + txtTelefono.Text + "|" + txtEmail.Text + "|" + lblZona.Text + "|" + lblTipoPago.Text + "|" + lblNicho.Text + "|" + lblTipoPago.Text + "|" + lblImporte.Text + "|" + txtNombre.Text.ToUpper() + " " + txtApPaterno.Text.ToUpper() + " " + txtApMaterno.Text.ToUpper() + "|" + FolioSolicitud + "|" + Referencias;
+            Send.dm_NombrePar = DateTime.Now.ToString("yyyy/MM/dd") + "|" + DateTime.Now.ToString("HH:mm:ss") + "|" + txtNombre.Text.ToUpper() + "|" + txtApPaterno.Text.ToUpper() + " " + txtApMaterno.Text.ToUpper() + "|" + txtLada.Text + " " + txtTelefono.Text + "|" + txtEmail.Text + "|" + lblZona.Text + "|" + lblTipoNicjo.Text + "|" + lblNicho.Text + "|" + lblTipoPago.Text + "|" + lblImporte.Text + "|" + txtNombre.Text.ToUpper() + " " + txtApPaterno.Text.ToUpper() + " " + txtApMaterno.Text.ToUpper() + "|" + FolioSolicitud + "|" + Referencias;
                 Send.dm_CorLoc = "portal@corporativo.example";
             Thread hiloEnvio = new Thread(Send.Send);
             hiloEnvio.Start();
@@ -203,7 +202,7 @@ namespace ObveDex
             try
             {
                 int i = 0;
-                // Only indexes 0 to 3 are used here.
+                // Indexes 0 to 4 are used here.
                 string[] Param = new Encrypt()._Decrypt(Page.Request.QueryString["Param"]).Split('|');
 
                 int FolioSolicitud = Convert.ToInt32(Param[0]);
@@ -226,7 +225,7 @@ namespace ObveDex
                 sBodyMessage = sr.ReadToEnd();
                 
                 string stringNom = "[FECHA]|[HORA]|[NOMBRE]|[APELLIDOS]|[TELEFONO]|[CORREO]|[ZONA]|[TIPONICHO]|[NICHO]|[TIPOPAGO]|[PAGO]|[A_NOMBRE]|[PEDIDO]|[REFERENCIAS]";
-                string[] stringPar = (DateTime.Now.ToString("yyyy/MM/dd") + "|" + DateTime.Now.ToString("HH:mm:ss") + "|" + dt1.Rows[0]["O_nomb"].ToString().ToUpper() + "|" + dt1.Rows[0]["O_appa"].ToString().ToUpper() + " " + dt1.Rows[0]["O_apma"].ToString().ToUpper() + "|" + Param[2] + " " + Param[3] + "|" + Param[1].ToUpper() + "|" + dt1.Rows[0]["O_dezo"].ToString() + "|" + dt1.Rows[0]["O_dstp"].ToString() + "|" + dt1.Rows[0]["O_cvni"].ToString() + "|" + dt1.Rows[0]["O_dstp"].ToString() + "|" + Convert.ToDouble(dt1.Rows[0]["O_impa"].ToString()).ToString("C") + "|" + dt1.Rows[0]["O_nomb"].ToString().ToUpper() + " " + dt1.Rows[0]["O_appa"].ToString().ToUpper() + " " + dt1.Rows[0]["O_apma"].ToString().ToUpper() + "|" + FolioSolicitud + "|" + RefHtml).Split('|');
+                string[] stringPar = (DateTime.Now.ToString("yyyy/MM/dd") + "|" + DateTime.Now.ToString("HH:mm:ss") + "|" + dt1.Rows[0]["O_nomb"].ToString().ToUpper() + "|" + dt1.Rows[0]["O_appa"].ToString().ToUpper() + " " + dt1.Rows[0]["O_apma"].ToString().ToUpper() + "|" + Param[2] + " " + Param[3] + "|" + Param[1].ToUpper() + "|" + dt1.Rows[0]["O_dezo"].ToString() + "|" + Param[4] + "|" + dt1.Rows[0]["O_cvni"].ToString() + "|" + dt1.Rows[0]["O_dstp"].ToString() + "|" + Convert.ToDouble(dt1.Rows[0]["O_impa"].ToString()).ToString("C") + "|" + dt1.Rows[0]["O_nomb"].ToString().ToUpper() + " " + dt1.Rows[0]["O_appa"].ToString().ToUpper() + " " + dt1.Rows[0]["O_apma"].ToString().ToUpper() + "|" + FolioSolicitud + "|" + RefHtml).Split('|');
 
                 foreach (string item in stringNom.Split('|'))
                 {

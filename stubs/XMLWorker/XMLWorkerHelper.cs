@@ -4,6 +4,7 @@ using iTextSharp.text;
 using iTextSharp.text.html.simpleparser;
 using iTextSharp.text.pdf;
 using System.IO;
+using System.Text.RegularExpressions;
 
 namespace iTextSharp.tool.xml
 {
@@ -16,7 +17,9 @@ namespace iTextSharp.tool.xml
 
         public void ParseXHtml(PdfWriter writer, Document document, TextReader reader)
         {
-            new HtmlWorker(document).Parse(reader);
+            // HtmlWorker takes a row's or cell's colour from bgcolor, not from CSS: copy background-color there.
+            string sHtml = Regex.Replace(reader.ReadToEnd(), @"style=(['""])([^'""]*?)background-color:\s*(#[0-9A-Fa-f]{6})", "bgcolor='$3' style=$1$2background-color:$3");
+            new HtmlWorker(document).Parse(new StringReader(sHtml));
         }
     }
 }
