@@ -276,7 +276,6 @@ namespace ObveDex
             string Codigopos = string.Empty;
             string Validacion = string.Empty;
             DataView view = null;
-            int i = 1;
             DataSet dsCP = this.swDatosGenerales.F_OBTIENE_CP("ERPNET", "ERPNET", p_IdEstado, "T", p_IdDelMun, pCodPos, true);
             if (FG_Validacion.ExisteInfoEnDATASET(dsCP, 0))
             {
@@ -286,8 +285,9 @@ namespace ObveDex
                     dsCP.Tables[0].Columns.Add("Add_CPCOPO", typeof(string));
                     foreach (DataRow r in dsCP.Tables[0].Rows)
                     {
-                        r["Add_CPCOPO"] = i + "|" + r["CPCOPO"];
-                        i++;
+                        // Numbered within its postal code, the same whether listed by municipality or by
+                        // postal code, so that GetDatos finds the saved "number|postal code" again.
+                        r["Add_CPCOPO"] = dsCP.Tables[0].Select("Add_CPCOPO LIKE '%|" + r["CPCOPO"] + "'").Length + 1 + "|" + r["CPCOPO"];
                     }
                     view = dsCP.Tables[0].DefaultView;
                     if (Ordenado)

@@ -74,11 +74,11 @@ namespace ObveDex
                 case "C":
                     // CommandArgument is the row index. Cells[0] is read as the folio, and Param2
                     // holds the name, the mode and that folio.
-                    Response.Redirect("completar-registro.aspx?Param=" + Request.QueryString["Param"] + "&Param2=" + new Encrypt()._Encrypt(lblNombre.Text + "|C|" + GridViewData.Rows[Convert.ToInt32(e.CommandArgument)].Cells[0].Text));
+                    Response.Redirect("completar_registro.aspx?Param=" + Request.QueryString["Param"] + "&Param2=" + new Encrypt()._Encrypt(lblNombre.Text + "|C|" + GridViewData.Rows[Convert.ToInt32(e.CommandArgument)].Cells[0].Text));
                     break;
 
                 case "M":
-                    Response.Redirect("completar-registro.aspx?Param=" + Request.QueryString["Param"] + "&Param2=" + new Encrypt()._Encrypt(lblNombre.Text + "|M|" + GridViewData.Rows[Convert.ToInt32(e.CommandArgument)].Cells[0].Text));
+                    Response.Redirect("completar_registro.aspx?Param=" + Request.QueryString["Param"] + "&Param2=" + new Encrypt()._Encrypt(lblNombre.Text + "|M|" + GridViewData.Rows[Convert.ToInt32(e.CommandArgument)].Cells[0].Text));
                     break;
             }
 
@@ -110,7 +110,7 @@ namespace ObveDex
 
         protected void btnSalir_Click(object sender, EventArgs e)
         {
-            Response.Redirect("index.aspx");
+            Response.Redirect("Index.aspx");
         }
     }
 }

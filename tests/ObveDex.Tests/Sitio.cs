@@ -57,6 +57,12 @@ namespace ObveDex.Tests
         {
             return new Pagina(this, url, Http.GetAsync(url).Result);
         }
+
+        /// <summary>The master's login, as btnAcceder sends it after copying the typed values.</summary>
+        public Pagina Login(string email, string solicitud)
+        {
+            return Get("Index.aspx").Post("ctl00$btnAcceder", new Dictionary<string, string> { { "hd_Email", email }, { "hd_Solicitud", solicitud } });
+        }
     }
 
     /// <summary>One answer of the site; Post sends its form back with the given fields.</summary>

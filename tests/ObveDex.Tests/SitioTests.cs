@@ -1,5 +1,4 @@
 using ObveDex.Content;
-using System.Collections.Generic;
 using System.Net;
 using Xunit;
 
@@ -35,15 +34,10 @@ namespace ObveDex.Tests
             Assert.Contains("compra-1.aspx?Param=" + new Encrypt()._Encrypt("tipo:Nicho|IdPanel:1|IdZona:2|PageIndex:0") + "'>San José</a>", p.Html);
         }
 
-        private Pagina Login(string email, string solicitud)
-        {
-            return sitio.Get("Index.aspx").Post("ctl00$btnAcceder", new Dictionary<string, string> { { "hd_Email", email }, { "hd_Solicitud", solicitud } });
-        }
-
         [Fact]
         public void ElLoginLlevaAlSeguimientoConSuParam()
         {
-            Pagina p = Login("juan.perez@correo.example", "1001");
+            Pagina p = sitio.Login("juan.perez@correo.example", "1001");
             Assert.Equal(HttpStatusCode.Found, p.Estado);
             Assert.StartsWith("/seguimiento-de-pedido.aspx?Param=", p.Destino);
             string param = p.Destino.Substring("/seguimiento-de-pedido.aspx?Param=".Length);
@@ -56,7 +50,7 @@ namespace ObveDex.Tests
         [InlineData("ana.ruiz@correo.example", "1001", "Datos invalidos")]
         public void ElLoginMuestraSuError(string email, string solicitud, string mensaje)
         {
-            Pagina p = Login(email, solicitud);
+            Pagina p = sitio.Login(email, solicitud);
             Assert.Equal(HttpStatusCode.OK, p.Estado);
             Assert.Equal(mensaje, p.Texto("lblErrorLogin"));
         }
