@@ -35,7 +35,7 @@ namespace FuncionesGenerales10
                 Mensaje.IsBodyHtml = true;
                 Mensaje.BodyEncoding = System.Text.Encoding.UTF8;
                 Mensaje.ReplyToList.Add(dm_CorLoc);
-                // Mono's SmtpClient takes the host from Web.config but not the delivery method.
+                // Mono's SmtpClient does not take the delivery method from Web.config: set it from the section.
                 SmtpSection Config = (SmtpSection)ConfigurationManager.GetSection("system.net/mailSettings/smtp");
                 SmtpClient Smtp = new SmtpClient();
                 Smtp.DeliveryMethod = Config.DeliveryMethod;
