@@ -64,11 +64,7 @@ namespace ObveDex
         protected void GridViewData_PageIndexChanging(object sender, GridViewPageEventArgs e)
         {
             string[] sParam = new Encrypt()._Decrypt(Page.Request.QueryString["Param"]).Split('|');
-            int IdZona = Convert.ToInt32(sParam[2].Split(':')[1]);
-
-            GridViewData.PageIndex = e.NewPageIndex;
-            GridViewData.DataSource = wsNichos.GetAreaZona(IdZona);
-            GridViewData.DataBind();
+            Response.Redirect("compra-1.aspx?Param=" + new Encrypt()._Encrypt(sParam[0] + "|" + sParam[1] + "|" + sParam[2] + "|PageIndex:" + e.NewPageIndex));
         }
         private DataView Ordenar(DataTable dt)
         {

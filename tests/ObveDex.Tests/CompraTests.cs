@@ -1,5 +1,6 @@
 using ObveDex.Content;
 using System.Collections.Generic;
+using System.Linq;
 using System.Net;
 using System.Text.RegularExpressions;
 using Xunit;
@@ -36,6 +37,22 @@ namespace ObveDex.Tests
             Assert.Equal(HttpStatusCode.Found, muro.Estado);
             Assert.StartsWith("/compra-2.aspx?Param=", muro.Destino);
             Assert.Equal(ParamMuro, new Encrypt()._Decrypt(muro.Destino.Substring("/compra-2.aspx?Param=".Length)));
+        }
+
+        [Fact]
+        public void LaPagina2MuestraSusMurosYVerMuroYRegresarSeQuedanEnElla()
+        {
+            Pagina p = Compra1();
+            Pagina pagina2 = p.Post("ctl00$Top_Bar$GridViewData", new Dictionary<string, string> { { "__EVENTARGUMENT", "Page$2" } }).Sigue();
+            Assert.Equal(new[] { "11", "12" }, Regex.Matches(pagina2.Html, "<td>MURO</td><td>(\\d+)</td><td>A</td><td>1</td>").Cast<Match>().Select(m => m.Groups[1].Value));
+            Assert.Equal(2, pagina2.Enlaces("lnkSeleccionar").Count);
+
+            string destino = pagina2.Post(pagina2.Enlaces("lnkSeleccionar")[0], new Dictionary<string, string>()).Destino;
+            Pagina muro = sitio.Get(destino.TrimStart('/'));
+            Assert.Equal("MURO M11-A", muro.Texto("Lbl_MuroUbicacion"));
+
+            Pagina regreso = muro.Post("ctl00$Top_Bar$btnRegresar", new Dictionary<string, string>());
+            Assert.Equal("tipo:Nicho|IdPanel:1|IdZona:1|PageIndex:1", new Encrypt()._Decrypt(regreso.Destino.Substring("/compra-1.aspx?Param=".Length)));
         }
 
         [Fact]
