@@ -47,8 +47,7 @@ namespace ObveDex.Tests
             Assert.Equal(new[] { "11", "12" }, Regex.Matches(pagina2.Html, "<td>MURO</td><td>(\\d+)</td><td>A</td><td>1</td>").Cast<Match>().Select(m => m.Groups[1].Value));
             Assert.Equal(2, pagina2.Enlaces("lnkSeleccionar").Count);
 
-            string destino = pagina2.Post(pagina2.Enlaces("lnkSeleccionar")[0], new Dictionary<string, string>()).Destino;
-            Pagina muro = sitio.Get(destino.TrimStart('/'));
+            Pagina muro = pagina2.Post(pagina2.Enlaces("lnkSeleccionar")[0], new Dictionary<string, string>()).Sigue();
             Assert.Equal("MURO M11-A", muro.Texto("Lbl_MuroUbicacion"));
 
             Pagina regreso = muro.Post("ctl00$Top_Bar$btnRegresar", new Dictionary<string, string>());
