@@ -177,10 +177,10 @@ namespace ObveDex
                 StrReferencias.Append("<span style='padding-left: 10px;'>&nbsp;" + dr["O_CONV"].ToString() + "</span>");
                 StrReferencias.Append("</td>");
                 StrReferencias.Append("<td width='268' valign='middle' style='border-top: 1px solid white;'>");
-                StrReferencias.Append("<span style='padding-left: 10px;'&nbsp;>" + dr["O_REFE"].ToString() + "</span>");
+                StrReferencias.Append("<span style='padding-left: 10px;'>&nbsp;" + dr["O_REFE"].ToString() + "</span>");
                 StrReferencias.Append("</td>");
                 StrReferencias.Append("<td width='122' valign='middle' style='border-top: 1px solid white;'>");
-                StrReferencias.Append("<span style='padding-left: 10px;'&nbsp;>" + Convert.ToDouble(dr["O_IMPA"].ToString()).ToString("C") + "</span>");
+                StrReferencias.Append("<span style='padding-left: 10px;'>&nbsp;" + Convert.ToDouble(dr["O_IMPA"].ToString()).ToString("C") + "</span>");
                 StrReferencias.Append("</td>");
                 StrReferencias.Append("</tr>");
             }
@@ -223,6 +223,7 @@ namespace ObveDex
                 string sBodyMessage = "";
                 StreamReader sr = new StreamReader(sRuta);
                 sBodyMessage = sr.ReadToEnd();
+                sr.Close();
                 
                 string stringNom = "[FECHA]|[HORA]|[NOMBRE]|[APELLIDOS]|[TELEFONO]|[CORREO]|[ZONA]|[TIPONICHO]|[NICHO]|[TIPOPAGO]|[PAGO]|[A_NOMBRE]|[PEDIDO]|[REFERENCIAS]";
                 string[] stringPar = (DateTime.Now.ToString("yyyy/MM/dd") + "|" + DateTime.Now.ToString("HH:mm:ss") + "|" + dt1.Rows[0]["O_nomb"].ToString().ToUpper() + "|" + dt1.Rows[0]["O_appa"].ToString().ToUpper() + " " + dt1.Rows[0]["O_apma"].ToString().ToUpper() + "|" + Param[2] + " " + Param[3] + "|" + Param[1].ToUpper() + "|" + dt1.Rows[0]["O_dezo"].ToString() + "|" + Param[4] + "|" + dt1.Rows[0]["O_cvni"].ToString() + "|" + dt1.Rows[0]["O_dstp"].ToString() + "|" + Convert.ToDouble(dt1.Rows[0]["O_impa"].ToString()).ToString("C") + "|" + dt1.Rows[0]["O_nomb"].ToString().ToUpper() + " " + dt1.Rows[0]["O_appa"].ToString().ToUpper() + " " + dt1.Rows[0]["O_apma"].ToString().ToUpper() + "|" + FolioSolicitud + "|" + RefHtml).Split('|');
@@ -249,8 +250,11 @@ namespace ObveDex
                 Response.ContentType = "application/pdf";
                 Response.AddHeader("content-disposition", "attachment;filename=Referencias.pdf");
                 Response.Cache.SetCacheability(HttpCacheability.NoCache);
-                Response.Write(pdfDoc);
-                // Response.End throws ThreadAbortException, which the catch below also receives.
+                Response.Flush();
+                // The page's own markup must not follow the PDF where Response.End does not stop
+                // the page (Mono). Where it does, it throws ThreadAbortException, which the catch
+                // below also receives.
+                Response.SuppressContent = true;
                 Response.End();
 
 
@@ -258,6 +262,8 @@ namespace ObveDex
             catch(Exception ex)
             {
                 string sMensaje = ex.Message;
+                ((Label)Master.FindControl("lblError")).Text = sMensaje;
+                ScriptManager.RegisterStartupScript(this, this.GetType(), "", "ShowModalMsj('#DivError');", true);
             }
 
         }

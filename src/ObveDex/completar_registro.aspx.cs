@@ -126,7 +126,7 @@ namespace ObveDex
                 String Estado = ddl_Estado.SelectedValue;
 
                 DataTable dt = wsService.SaveDatosCompletarRegistro(Solicitud, txtCalleNumero.Text.ToUpper(),
-                    Convert.ToInt32(txtNumeroExterior.Text), Convert.ToInt32(txtNumeroInterior.Text), Convert.ToInt32(txt_CodPos.Text),
+                    txtNumeroExterior.Text, txtNumeroInterior.Text, Convert.ToInt32(txt_CodPos.Text),
                     Colonia, DeMun, Cciudad, Estado, ddl_colonia.SelectedItem.Text);
 
                 if (dt.Rows[0]["O_CORE"].ToString().Equals("OK"))
@@ -198,11 +198,11 @@ namespace ObveDex
                 hdLada.Value = "";
                 ddl_colonia.Items.Clear();
                 string Codigopos = S_ddlCodPos("Selecciona Colonia", ddl_Estado.SelectedValue, ddl_DelMun.SelectedValue, "T", true);
-                if (Codigopos.Substring(0, 1).Equals("E"))
+                if (Codigopos.StartsWith("E"))
                 {
                     ddl_colonia.Items.Clear();
                 }
-                else
+                else if (!Codigopos.Equals(string.Empty))
                 {
                     txt_CodPos.Text = FG_Formateo.Rellena_Cadena(ddl_colonia.SelectedValue.ToString().Split(Convert.ToChar("|"))[1], 5, false, "0", true);
                     S_Ciudad();
@@ -260,9 +260,12 @@ namespace ObveDex
                     {
                         Consulta = "0|" + ds.Tables[0].Rows[0]["DS_TEXTO"].ToString();
                     }
-                }
-                Consulta = "1|" + ds.Tables[0].Rows[0]["DS_CVCI"].ToString() + "|" + ds.Tables[0].Rows[0]["DS_NOCI"].ToString()
+                    else
+                    {
+                        Consulta = "1|" + ds.Tables[0].Rows[0]["DS_CVCI"].ToString() + "|" + ds.Tables[0].Rows[0]["DS_NOCI"].ToString()
                                 + "|" + Lada;
+                    }
+                }
             }
             else
             {
@@ -375,7 +378,7 @@ namespace ObveDex
         {
             string Validacion = string.Empty;
             string[] Cadena = S_ddlCodPos("Selecciona Colonia", "T", "T", p_CodPos, true).Split('|');
-            if (Cadena[0] != "E")
+            if (Cadena[0] != "E" && Cadena[0] != string.Empty)
             {
                 ddl_Estado.SelectedValue = Cadena[0];
                 S_ddlDelMun("Selecciona Del/Mun", ddl_Estado.SelectedValue, true);

@@ -129,7 +129,7 @@ namespace ObveDex.WsObveDex
         }
 
         /// <summary>Stores the buyer's address; the request's data is then complete.</summary>
-        public DataTable SaveDatosCompletarRegistro(int folio, string calle, int numExt, int numInt, int codPos, string colonia,
+        public DataTable SaveDatosCompletarRegistro(int folio, string calle, string numExt, string numInt, int codPos, string colonia,
             string delMun, string ciudad, string estado, string coloniaNombre)
         {
             lock (Datos)

@@ -74,8 +74,9 @@ namespace ObveDex.Tests
             Assert.Equal("application/pdf", pdf.Respuesta.Content.Headers.ContentType.MediaType);
             byte[] bytes = pdf.Respuesta.Content.ReadAsByteArrayAsync().Result;
             Assert.Equal("%PDF", Encoding.ASCII.GetString(bytes, 0, 4));
-            string texto = Encoding.ASCII.GetString(new PdfReader(bytes).GetPageContent(1));
-            Assert.Contains("(001234500001002)", texto);
+            Assert.EndsWith("%%EOF\n", Encoding.ASCII.GetString(bytes));
+            string texto = Encoding.GetEncoding("ISO-8859-1").GetString(new PdfReader(bytes).GetPageContent(1));
+            Assert.Contains("(\u00a0001234500001002)", texto);
             Assert.Contains("(Tipo de nicho: ILUMINADO)", texto);
         }
 

@@ -95,14 +95,14 @@ namespace ObveDex.Tests
             p = Evento(Evento(p, "ddl_Estado", "09"), "ddl_DelMun", "010");
             p = Evento(p, "ddl_colonia", Regex.Match(p.Html, "value=\"([^\"]*)\">ALTAVISTA<").Groups[1].Value);
             p = p.Post(p.Nombre("btnGuardar"), new Dictionary<string, string> { { "btnGuardar", "GUARDAR" }, { "txtCalleNumero", "Av. Insurgentes" },
-                { "txtNumeroExterior", "120" }, { "txtNumeroInterior", "4" } });
+                { "txtNumeroExterior", "120B" }, { "txtNumeroInterior", "" } });
             Assert.Contains("ShowModalMsj('#DivConfirmacion');", p.Html);
 
             seguimiento = sitio.Get("seguimiento-de-pedido.aspx?Param=" + p.Campo("hd_Param"));
             Assert.Contains("lnkMod", Renglon(seguimiento, "1004"));
             p = seguimiento.Post(seguimiento.Enlaces("lnkMod")[0], new Dictionary<string, string>()).Sigue();
             Assert.Equal("ACTUALIZAR", p.Campo("btnGuardar"));
-            Assert.Equal(new[] { "1060", "AV. INSURGENTES", "120", "4" },
+            Assert.Equal(new[] { "1060", "AV. INSURGENTES", "120B", "" },
                 new[] { p.Campo("txt_CodPos"), p.Campo("txtCalleNumero"), p.Campo("txtNumeroExterior"), p.Campo("txtNumeroInterior") });
             Assert.Equal(new[] { "09", "010" }, new[] { Seleccion(p, "ddl_Estado"), Seleccion(p, "ddl_DelMun") });
             Assert.EndsWith("|1060", Seleccion(p, "ddl_colonia"));
