@@ -102,7 +102,7 @@ namespace CaptchaDotNet2
             SizeF imageSize = new SizeF(this.width,this.height);
 
             //Keep chopping away at the font size until the text fits our image dimensions
-            while(fontSize > 2 && (textSize = g.MeasureString(this.text,f)).Width > imageSize.Width || textSize.Height > imageSize.Height)
+            while(fontSize > 2 && ((textSize = g.MeasureString(this.text,f)).Width > imageSize.Width || textSize.Height > imageSize.Height))
             {
                 f.Dispose();
                 f = new Font(fmFamily, fontSize = (fontSize - 2));
@@ -145,6 +145,8 @@ namespace CaptchaDotNet2
 	                }
               }
              f.Dispose();
+             gp.Dispose();
+             sf.Dispose();
              fgBrush.Dispose();
              hatchBrush.Dispose();
              g.Dispose();

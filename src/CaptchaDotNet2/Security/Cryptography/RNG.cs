@@ -12,8 +12,12 @@ namespace CaptchaDotNet2.Security.Cryptography
         private static RNGCryptoServiceProvider rand = new RNGCryptoServiceProvider();
         public static int Next()
         {
-            rand.GetBytes(randb);
-            int value = BitConverter.ToInt32(randb, 0);
+            int value;
+            lock (randb)
+            {
+                rand.GetBytes(randb);
+                value = BitConverter.ToInt32(randb, 0);
+            }
             if (value < 0) value = -value;
             return value;
         }
@@ -23,8 +27,12 @@ namespace CaptchaDotNet2.Security.Cryptography
         /// <returns></returns>
         public static int Next(int max)
         {
-         rand.GetBytes(randb);
-         int value = BitConverter.ToInt32(randb, 0);
+         int value;
+         lock (randb)
+         {
+             rand.GetBytes(randb);
+             value = BitConverter.ToInt32(randb, 0);
+         }
          value = value % (max+1);
          if (value < 0) value = -value;
          return value;
