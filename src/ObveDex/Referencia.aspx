@@ -6,7 +6,7 @@
         <asp:TextBox ID="txtApMaterno" runat="server" ReadOnly="true" /></p>
     <p>Correo electrónico: <asp:TextBox ID="txtEmail" runat="server" ReadOnly="true" />
         Teléfono: <asp:TextBox ID="txtLada" runat="server" ReadOnly="true" /> <asp:TextBox ID="txtTelefono" runat="server" ReadOnly="true" /></p>
-    <p>Zona: <asp:Label ID="lblZona" runat="server" />; nicho <asp:Label ID="lblTipoNicjo" runat="server" />
+    <p>Zona: <asp:Label ID="lblZona" runat="server" />; nicho <asp:Label ID="lblTipoNicho" runat="server" />
         <asp:Label ID="lblNicho" runat="server" /></p>
     <p>Tipo de pago: <asp:Label ID="lblTipoPago" runat="server" />; importe: <asp:Label ID="lblImporte" runat="server" /></p>
     <asp:GridView ID="GridViewData" runat="server" AutoGenerateColumns="false">

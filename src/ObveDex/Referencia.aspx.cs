@@ -62,7 +62,7 @@ namespace ObveDex
 
                 string sLada = param[2];
                 string sTelefono = param[3];
-                string sTodosNichos = param[4];
+                string sTipoNicho = param[4];
 
                 DataTable dtLogin = wsService.ValidarLogin(FolioSolicitud, sEmail);
 
@@ -96,7 +96,7 @@ namespace ObveDex
                txtEmail.Text = sEmail;
                 txtLada.Text = sLada;
                 txtTelefono.Text = sTelefono;
-                lblTipoNicjo.Text = sTodosNichos;
+                lblTipoNicho.Text = sTipoNicho;
                 lblNumSolicitud.Text = FolioSolicitud.ToString();
                 #endregion
                 #region Referencia GridView
@@ -129,7 +129,7 @@ namespace ObveDex
             // splitting on '|'; the two lists must keep the same order and count.
             Send.dm_NombreNom = "[FECHA]|[HORA]|[NOMBRE]|[APELLIDOS]|[TELEFONO]|[CORREO]|[ZONA]|[TIPONICHO]|[NICHO]|[TIPOPAGO]|[PAGO]|[A_NOMBRE]|[PEDIDO]|[REFERENCIAS]";
             // A '|' inside any value, including the reference HTML, shifts every later field.
-            Send.dm_NombrePar = DateTime.Now.ToString("yyyy/MM/dd") + "|" + DateTime.Now.ToString("HH:mm:ss") + "|" + txtNombre.Text.ToUpper() + "|" + txtApPaterno.Text.ToUpper() + " " + txtApMaterno.Text.ToUpper() + "|" + txtLada.Text + " " + txtTelefono.Text + "|" + txtEmail.Text + "|" + lblZona.Text + "|" + lblTipoNicjo.Text + "|" + lblNicho.Text + "|" + lblTipoPago.Text + "|" + lblImporte.Text + "|" + txtNombre.Text.ToUpper() + " " + txtApPaterno.Text.ToUpper() + " " + txtApMaterno.Text.ToUpper() + "|" + FolioSolicitud + "|" + Referencias;
+            Send.dm_NombrePar = DateTime.Now.ToString("yyyy/MM/dd") + "|" + DateTime.Now.ToString("HH:mm:ss") + "|" + txtNombre.Text.ToUpper() + "|" + txtApPaterno.Text.ToUpper() + " " + txtApMaterno.Text.ToUpper() + "|" + txtLada.Text + " " + txtTelefono.Text + "|" + txtEmail.Text + "|" + lblZona.Text + "|" + lblTipoNicho.Text + "|" + lblNicho.Text + "|" + lblTipoPago.Text + "|" + lblImporte.Text + "|" + txtNombre.Text.ToUpper() + " " + txtApPaterno.Text.ToUpper() + " " + txtApMaterno.Text.ToUpper() + "|" + FolioSolicitud + "|" + Referencias;
                 Send.dm_CorLoc = "portal@corporativo.example";
             Thread hiloEnvio = new Thread(Send.Send);
             hiloEnvio.Start();

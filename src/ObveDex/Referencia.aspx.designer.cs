@@ -66,13 +66,13 @@ namespace ObveDex {
         protected global::System.Web.UI.WebControls.Label lblZona;
         
         /// <summary>
-        /// lblTipoNicjo control.
+        /// lblTipoNicho control.
         /// </summary>
         /// <remarks>
         /// Campo generado automáticamente.
         /// Para modificarlo, mueva la declaración del campo del archivo del diseñador al archivo de código subyacente.
         /// </remarks>
-        protected global::System.Web.UI.WebControls.Label lblTipoNicjo;
+        protected global::System.Web.UI.WebControls.Label lblTipoNicho;
         
         /// <summary>
         /// lblNicho control.

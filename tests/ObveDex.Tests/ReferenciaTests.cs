@@ -34,7 +34,7 @@ namespace ObveDex.Tests
             Assert.Equal(new[] { "JUAN", "PEREZ", "LOPEZ", "JUAN.PEREZ@CORREO.EXAMPLE", "55", "55551234" },
                 new[] { "txtNombre", "txtApPaterno", "txtApMaterno", "txtEmail", "txtLada", "txtTelefono" }.Select(p.Campo));
             Assert.Equal(new[] { "SRA. DE GUADALUPE", "ILUMINADO", "G-M1A-B04", "CREDITO 12 MESES ", "$58,000.00", "1002" },
-                new[] { "lblZona", "lblTipoNicjo", "lblNicho", "lblTipoPago", "lblImporte", "lblNumSolicitud" }.Select(p.Texto));
+                new[] { "lblZona", "lblTipoNicho", "lblNicho", "lblTipoPago", "lblImporte", "lblNumSolicitud" }.Select(p.Texto));
             Assert.Contains("<td>BANCO DEL NORTE</td><td>0012345</td><td>001234500001002</td><td>$58,000.00</td>", p.Html);
             Assert.Contains("<td>BANCO CENTRAL</td><td>0067890</td><td>006789000001002</td><td>$58,000.00</td>", p.Html);
         }
