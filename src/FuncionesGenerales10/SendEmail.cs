@@ -13,7 +13,7 @@ namespace FuncionesGenerales10
     /// </summary>
     public class SendEmail
     {
-        public string dmCotactoDe;
+        public string dmContactoDe;
         public string dm_NombrePlantilla;
         public string sMail;
         public string dm_Asunto;
@@ -31,7 +31,7 @@ namespace FuncionesGenerales10
                 for (int i = 0; i < sNombres.Length; i++)
                     sCuerpo = sCuerpo.Replace(sNombres[i], sValores[i]);
 
-                MailMessage Mensaje = new MailMessage(dmCotactoDe, sMail, dm_Asunto, sCuerpo);
+                MailMessage Mensaje = new MailMessage(dmContactoDe, sMail, dm_Asunto, sCuerpo);
                 Mensaje.IsBodyHtml = true;
                 Mensaje.BodyEncoding = System.Text.Encoding.UTF8;
                 Mensaje.ReplyToList.Add(dm_CorLoc);

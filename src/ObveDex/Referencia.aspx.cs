@@ -121,7 +121,7 @@ namespace ObveDex
         {
             /*Envio de correo*/
             SendEmail Send = new SendEmail();
-            Send.dmCotactoDe = "Notificación ObveDex<notificaciones@columbario.example>";
+            Send.dmContactoDe = "Notificación ObveDex<notificaciones@columbario.example>";
             Send.dm_NombrePlantilla = "Pla_CteReferencia_ObveDex.html";
             Send.sMail = Email;
             Send.dm_Asunto = "ObveDex";
