@@ -30,7 +30,7 @@
     <asp:HiddenField ID="dh_TipoNicho" runat="server" />
     <asp:HiddenField ID="dh_claveZona" runat="server" />
     <asp:HiddenField ID="dh_ClaveNicho" runat="server" />
-    <asp:HiddenField ID="dh_TipoHubicacion" runat="server" />
+    <asp:HiddenField ID="dh_TipoUbicacion" runat="server" />
     <asp:HiddenField ID="dh_NumeroUbicacion" runat="server" />
     <asp:HiddenField ID="dh_LetraNicho" runat="server" />
     <asp:HiddenField ID="dh_NumeroNicho" runat="server" />

@@ -47,7 +47,7 @@ namespace ObveDex
             dh_TipoNicho.Value = dtTable.Rows[0]["O_tini"].ToString();
             dh_claveZona.Value = dtTable.Rows[0]["O_cvzo"].ToString();
             dh_ClaveNicho.Value = dtTable.Rows[0]["O_cvni"].ToString();
-            dh_TipoHubicacion.Value = dtTable.Rows[0]["O_tiub"].ToString();
+            dh_TipoUbicacion.Value = dtTable.Rows[0]["O_tiub"].ToString();
             dh_NumeroUbicacion.Value = dtTable.Rows[0]["O_nuub"].ToString();
             dh_LetraNicho.Value = dtTable.Rows[0]["O_leni"].ToString();
             dh_NumeroNicho.Value = dtTable.Rows[0]["O_nuni"].ToString();

@@ -16,7 +16,7 @@ namespace ObveDex
         protected global::System.Web.UI.WebControls.HiddenField dh_TipoNicho;
         protected global::System.Web.UI.WebControls.HiddenField dh_claveZona;
         protected global::System.Web.UI.WebControls.HiddenField dh_ClaveNicho;
-        protected global::System.Web.UI.WebControls.HiddenField dh_TipoHubicacion;
+        protected global::System.Web.UI.WebControls.HiddenField dh_TipoUbicacion;
         protected global::System.Web.UI.WebControls.HiddenField dh_NumeroUbicacion;
         protected global::System.Web.UI.WebControls.HiddenField dh_LetraNicho;
         protected global::System.Web.UI.WebControls.HiddenField dh_NumeroNicho;
