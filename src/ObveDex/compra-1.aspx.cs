@@ -44,8 +44,8 @@ namespace ObveDex
             lbl_Nombre.Text = new Content.Content().GetNombre(IdPanel, IdZona);
 
             pnlInfo.Controls.Add(new LiteralControl("<h2 class='info-church-title'>" + lbl_Nombre.Text + "</h2>"));
-            pnlInfo.Controls.Add(new LiteralControl(new Content.Content().GetDecripcion(IdPanel.ToString(), IdZona.ToString())));
-            pnlImg.Controls.Add(new Content.Content().GetGalery(IdPanel.ToString(), IdZona.ToString(), this));
+            pnlInfo.Controls.Add(new LiteralControl(new Content.Content().GetDescripcion(IdPanel.ToString(), IdZona.ToString())));
+            pnlImg.Controls.Add(new Content.Content().GetGaleria(IdPanel.ToString(), IdZona.ToString(), this));
 
             DataTable dt = wsNichos.GetAreaZona(IdZona);
             if (dt.Columns[0].ColumnName.Equals("O_ERROR"))

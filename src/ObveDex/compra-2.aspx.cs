@@ -54,8 +54,8 @@ namespace ObveDex
             pnlInfo.Controls.Add(new LiteralControl("<h2 class='info-church-title'>" + lbl_Nombre.Text + "</h2>"));
 
             DataTable dt = wsNichos.GetNicho(NumeroZona, TipoUbicacion, NumeroUbicacion, LetraUbicacion);
-            pnlInfo.Controls.Add(new LiteralControl(new Content.Content().GetDecripcion(IdPanel.ToString(), IdZona.ToString())));
-            pnlImg.Controls.Add(new Content.Content().GetGalery(IdPanel.ToString(), IdZona.ToString(), this));
+            pnlInfo.Controls.Add(new LiteralControl(new Content.Content().GetDescripcion(IdPanel.ToString(), IdZona.ToString())));
+            pnlImg.Controls.Add(new Content.Content().GetGaleria(IdPanel.ToString(), IdZona.ToString(), this));
 
             if (dt.Columns[0].ColumnName.Equals("O_ERROR"))
                 throw new Exception(dt.Rows[0]["O_TEXTOERROR"].ToString());

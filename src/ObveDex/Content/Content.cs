@@ -25,13 +25,13 @@ namespace ObveDex.Content
             return xZona == null ? string.Empty : (string)xZona.Attribute("nombre");
         }
 
-        public string GetDecripcion(string IdPanel, string IdZona)
+        public string GetDescripcion(string IdPanel, string IdZona)
         {
             XElement xZona = GetZona(IdPanel, IdZona);
             return xZona == null ? string.Empty : (string)xZona.Element("descripcion");
         }
 
-        public Control GetGalery(string IdPanel, string IdZona, Page page)
+        public Control GetGaleria(string IdPanel, string IdZona, Page page)
         {
             Panel pnlGaleria = new Panel();
             pnlGaleria.CssClass = "galeria";
