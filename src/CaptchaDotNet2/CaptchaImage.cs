@@ -116,7 +116,7 @@ namespace CaptchaDotNet2
             gp.AddString(this.text, f.FontFamily, (int)f.Style, f.Size, rect, sf);
 
             // ensure that most texts are readable by keeping the text color away from the background color
-            int hatch_color = Convert.ToInt32(this.bc.R);      
+            int hatch_color = this.bc.R;      
             int R = RNG.Next(255);
             int G = RNG.Next(255);
             int B = RNG.Next(255);

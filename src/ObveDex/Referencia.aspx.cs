@@ -261,8 +261,7 @@ namespace ObveDex
             }
             catch(Exception ex)
             {
-                string sMensaje = ex.Message;
-                ((Label)Master.FindControl("lblError")).Text = sMensaje;
+                ((Label)Master.FindControl("lblError")).Text = ex.Message;
                 ScriptManager.RegisterStartupScript(this, this.GetType(), "", "ShowModalMsj('#DivError');", true);
             }
 

@@ -46,7 +46,7 @@ namespace ObveDex
 
                 // A non-numeric folio throws FormatException, and its message is shown to the
                 // user.
-                DataTable dt = wsService.ValidarLogin(Convert.ToInt32(hd_Solicitud.Value), hd_Email.Value.ToString().ToUpper());
+                DataTable dt = wsService.ValidarLogin(Convert.ToInt32(hd_Solicitud.Value), hd_Email.Value.ToUpper());
 
                 if (!dt.Rows[0]["O_core"].ToString().Equals("OK"))
                     throw new Exception("Datos invalidos");

@@ -204,7 +204,7 @@ namespace ObveDex
                 }
                 else if (!Codigopos.Equals(string.Empty))
                 {
-                    txt_CodPos.Text = FG_Formateo.Rellena_Cadena(ddl_colonia.SelectedValue.ToString().Split(Convert.ToChar("|"))[1], 5, false, "0", true);
+                    txt_CodPos.Text = FG_Formateo.Rellena_Cadena(ddl_colonia.SelectedValue.Split('|')[1], 5, false, "0", true);
                     S_Ciudad();
                 }
             }
@@ -218,11 +218,11 @@ namespace ObveDex
         private void S_Ciudad()
         {
             string Retorno = F_BuscaCiudadLada(txt_CodPos.Text);
-            if (Retorno.ToString().Split('|')[0].Equals("1"))
+            if (Retorno.Split('|')[0].Equals("1"))
             {
-                hdCveCiudad.Value = Retorno.ToString().Split('|')[1];
-                hdCiudad.Value = Retorno.ToString().Split('|')[2];
-                hdLada.Value = Retorno.ToString().Split('|')[3];
+                hdCveCiudad.Value = Retorno.Split('|')[1];
+                hdCiudad.Value = Retorno.Split('|')[2];
+                hdLada.Value = Retorno.Split('|')[3];
             }
         }
 
@@ -327,7 +327,7 @@ namespace ObveDex
                 }
                 else
                 {
-                    txt_CodPos.Text = FG_Formateo.Rellena_Cadena(ddl_colonia.SelectedValue.ToString().Split(Convert.ToChar("|"))[1], 5, false, "0", true);
+                    txt_CodPos.Text = FG_Formateo.Rellena_Cadena(ddl_colonia.SelectedValue.Split('|')[1], 5, false, "0", true);
                     S_Ciudad();
                 }
             }
@@ -403,7 +403,7 @@ namespace ObveDex
                     if (r["ESCVED"].ToString().Equals("&"))
                         r.Delete();
                 dsVal.AcceptChanges();
-                if (Validacion == Convert.ToChar("@").ToString())
+                if (Validacion.Equals("@"))
                 {
                     DataView view = dsVal.Tables[0].DefaultView;
                     if (Ordenado)

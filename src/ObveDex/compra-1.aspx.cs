@@ -71,10 +71,10 @@ namespace ObveDex
             DataView dv = dt.DefaultView;
             GridViewData.DataSource = dv;
             var SortExpr = GridViewData.Attributes["SortExpr"];
-            if (SortExpr != null && SortExpr.ToString() != "")
+            if (SortExpr != null && SortExpr != "")
             {
                 dv = dt.DefaultView;
-                dv.Sort = SortExpr.ToString();
+                dv.Sort = SortExpr;
                 return dv;
             }
             else

@@ -55,11 +55,11 @@ namespace ObveDex
             if (dh_DescNicho.Value.Equals("ESTANDAR"))
                 dh_DescNicho.Value = "Estándar";
             else
-                dh_DescNicho.Value = dh_DescNicho.Value.ToLower().Substring(0, 1).ToUpper() + dh_DescNicho.Value.ToLower().Substring(1).ToLower();
+                dh_DescNicho.Value = dh_DescNicho.Value.ToLower().Substring(0, 1).ToUpper() + dh_DescNicho.Value.ToLower().Substring(1);
 
             lblDescNicho.Text = "Nicho " + dh_DescNicho.Value + "<br/>&nbsp;<br/> Clave: " + dh_ClaveNicho.Value;
 
-            switch (dh_DescNicho.Value.ToString())
+            switch (dh_DescNicho.Value)
             {
                 case "Estándar":
                     imgNicho.ImageUrl = "../../img/nicho-estandar.jpg";
@@ -93,7 +93,7 @@ namespace ObveDex
 
                 e.Row.Cells[0].Text = e.Row.Cells[0].Text.ToLower();
                 e.Row.Cells[0].Text = e.Row.Cells[0].Text.Replace("unico", "único");
-                e.Row.Cells[0].Text = e.Row.Cells[0].Text.Substring(0, 1).ToUpper() + e.Row.Cells[0].Text.Substring(1).ToLower();
+                e.Row.Cells[0].Text = e.Row.Cells[0].Text.Substring(0, 1).ToUpper() + e.Row.Cells[0].Text.Substring(1);
             }
         }
         protected void GridViewData_RowCommand(object sender, GridViewCommandEventArgs e)

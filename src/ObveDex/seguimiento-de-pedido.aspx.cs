@@ -39,13 +39,11 @@ namespace ObveDex
             }
             catch (Exception ex)
             {
-                Label lbl = (Label)Master.FindControl("lblError");
-                lbl.Text = ex.Message;
+                ((Label)Master.FindControl("lblError")).Text = ex.Message;
 
-                Type cstype = this.GetType();
                 // An empty key means a second registration with the same key is ignored for this
                 // request.
-                ScriptManager.RegisterStartupScript(this, cstype, "", "ShowModalMsj('#DivError');", true);
+                ScriptManager.RegisterStartupScript(this, this.GetType(), "", "ShowModalMsj('#DivError');", true);
             }
         }
 
